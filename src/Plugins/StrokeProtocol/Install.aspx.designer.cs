@@ -1,0 +1,7 @@
+namespace StrokeProtocol
+{
+    public partial class Install
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+    }
+}

@@ -1,0 +1,28 @@
+namespace StrokeProtocol.Migrations
+{
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.1.1-30610")]
+    public sealed partial class AgeToRegistration : IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(AgeToRegistration));
+        
+        string IMigrationMetadata.Id
+        {
+            get { return "201412152238351_AgeToRegistration"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}
