@@ -379,7 +379,7 @@ namespace StrokeProtocol
                 }
             }
 
-            using (UnitOfWorkScope uow = new UnitOfWorkScope())
+            using (SecondOpinion.UnitOfWorkScope uow = new SecondOpinion.UnitOfWorkScope())
             {
                 User TakenByUser = uow.DbContext.Users.Where(u => u.UserID == TakenByUserID).FirstOrDefault();
                 if (TakenByUser != null) { lblSubmittedByUser2.Text = lblSubmittedByUser.Text = HttpUtility.HtmlEncode(TakenByUser.FirstName + " " + TakenByUser.LastName); }

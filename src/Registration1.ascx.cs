@@ -10,7 +10,6 @@ using System.Data.Entity;
 using SecondOpinion;
 using MediaFuture.Web;
 using MediaFuture.Web.FormInput;
-using StrokeProtocol.API.Extensions;
 using SecondOpinion.SOOEMRAPI;
 using System.Globalization;
 
@@ -103,7 +102,7 @@ namespace StrokeProtocol
                 ObjectAddtnl = "StrokeProtocol"
             });
         }
-        private void LoadUserSites(UnitOfWorkScope unitOfWork)
+        private void LoadUserSites(SecondOpinion.UnitOfWorkScope unitOfWork)
         {
             var availSites = (this.Page as _default).CurrentUserAvailableSites;
             lstSites.DataSource = availSites;
@@ -239,7 +238,7 @@ namespace StrokeProtocol
         {
             if (FieldsAreValid())
             {
-                using (UnitOfWorkScope newUnitOfWork = new UnitOfWorkScope())
+                using (SecondOpinion.UnitOfWorkScope newUnitOfWork = new SecondOpinion.UnitOfWorkScope())
                 {
 
                     var siteSelected = Bus.Dal.GetSiteBySiteID(Int32.Parse(lstSites.SelectedValue));
@@ -394,7 +393,7 @@ namespace StrokeProtocol
         public void load()
         {
             var dateFormat = (this.Page as _default).getDateFormat();
-            using (UnitOfWorkScope newUnitOfWork = new UnitOfWorkScope())
+            using (SecondOpinion.UnitOfWorkScope newUnitOfWork = new SecondOpinion.UnitOfWorkScope())
             {
                 LoadUserSites(newUnitOfWork);
                 lblSiteName.Text = Patient == null ? "" : Patient.Site.Name;

@@ -48,7 +48,7 @@ namespace StrokeProtocol
 
         protected global::System.Web.UI.WebControls.CheckBox chkMinorDeficits;
 
-        protected global::LanraZo.Web.FormInput.FormInputField fldCTTOther;
+        protected global::MediaFuture.Web.FormInput.FormInputField fldCTTOther;
 
         protected global::System.Web.UI.WebControls.TextBox txtCTTOther;
     }

@@ -114,12 +114,12 @@ namespace StrokeProtocol
             T item = new T();
             Type itemType = item.GetType();
             var objectContext = ((IObjectContextAdapter)this).ObjectContext;
-            var container = objectContext.MetadataWorkspace.GetEntityContainer(objectContext.DefaultContainerName, System.Data.Metadata.Edm.DataSpace.CSpace);
+            var container = objectContext.MetadataWorkspace.GetEntityContainer(objectContext.DefaultContainerName, System.Data.Entity.Core.Metadata.Edm.DataSpace.CSpace);
             string entitySetName = container.BaseEntitySets.First(b => b.ElementType.Name == itemType.Name).Name;
             var keyValuePair = objectContext.CreateEntityKey(entitySetName, item).EntityKeyValues[0];
             itemType.GetProperty(keyValuePair.Key).SetValue(item, id, null);
             objectContext.CreateObjectSet<T>().Attach(item);
-            objectContext.ObjectStateManager.ChangeObjectState(item, System.Data.EntityState.Deleted);
+            objectContext.ObjectStateManager.ChangeObjectState(item, System.Data.Entity.EntityState.Deleted);
         }
 
         #endregion

@@ -5,7 +5,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Text;
 using SecondOpinion;
-using GalteVia;
 using System.Data;
 
 namespace StrokeProtocol

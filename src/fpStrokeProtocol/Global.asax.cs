@@ -1,7 +1,6 @@
 using System;
 using System.Web;
 using System.Web.SessionState;
-using GalteVia;
 
 namespace StrokeProtocol 
 {

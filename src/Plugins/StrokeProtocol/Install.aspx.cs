@@ -17,7 +17,7 @@ namespace StrokeProtocol
         public void installPlugin()
         {
             //Instantiate the unit of work scope
-            using (var uow = new UnitOfWorkScope())
+            using (var uow = new SecondOpinion.UnitOfWorkScope())
             {
                 SecondOpinion.PAssembly p = null;
 

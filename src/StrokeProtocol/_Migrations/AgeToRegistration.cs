@@ -5,7 +5,6 @@ namespace StrokeProtocol.Migrations
     using System.Data.Entity.Migrations.Infrastructure;
     using System.Resources;
     
-    [GeneratedCode("EntityFramework.Migrations", "6.1.1-30610")]
     public sealed partial class AgeToRegistration : DbMigration
     {
         public override void Up()

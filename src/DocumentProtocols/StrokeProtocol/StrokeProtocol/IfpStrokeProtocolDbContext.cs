@@ -1,7 +1,6 @@
 using System.ComponentModel.DataAnnotations;
 using System.Data.Entity;
 using System.Linq;
-using SecondOpinion.Web;
 
 namespace StrokeProtocol
 {

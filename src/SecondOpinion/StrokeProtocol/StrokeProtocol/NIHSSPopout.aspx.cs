@@ -4,7 +4,6 @@ using System.Linq;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
-using SecondOpinionStrokeProtocol;
 
 namespace StrokeProtocol
 {
@@ -19,10 +18,9 @@ namespace StrokeProtocol
 
         protected override void OpenObject(int objectID)
         {
-            var currentOwinContext = OwinContextExtension.Current(Context);
-            using (currentOwinContext.CurrentUnitOfWorkScope() as UnitOfWorkScope<IfpStrokeProtocolDbContext>)
+            using (var unitOfWork = new SecondOpinion.UnitOfWorkScope())
             {
-                Document = IfpStrokeProtocolDbContext.Instance.Documents.Where(d => d.DocumentID == objectID).FirstOrDefault();
+                Document = unitOfWork.DbContext.Documents.Where(d => d.DocumentID == objectID).FirstOrDefault();
                 Patient = Document.Patient;
                 Referral = Document.Referral;
             }
@@ -33,21 +31,16 @@ namespace StrokeProtocol
 
         protected override void CreateObject(IDType parentIDType, int parentID)
         {
-            var currentOwinContext = OwinContextExtension.Current(Context);
             InEditMode = true;
-            using (currentOwinContext.CurrentUnitOfWorkScope() as UnitOfWorkScope<IfpStrokeProtocolDbContext>)
+            using (var unitOfWork = new SecondOpinion.UnitOfWorkScope())
             {
                 switch (parentIDType)
                 {
-                    case IDType.ReferrerID:
+                    case IDType.Patient:
+                        Patient = unitOfWork.DbContext.Patients.Where(p => p.PatientID == parentID).FirstOrDefault();
                         break;
-                    case IDType.RegistrationID:
-                        break;
-                    case IDType.PatientID:
-                        Patient = IfpStrokeProtocolDbContext.Instance.Patients.Where(p => p.PatientID == parentID).FirstOrDefault();
-                        break;
-                    case IDType.ReferralID:
-                        Referral = IfpStrokeProtocolDbContext.Instance.Referrals.Where(r => r.ReferralID == parentID).FirstOrDefault();
+                    case IDType.Referral:
+                        Referral = unitOfWork.DbContext.Referrals.Where(r => r.ReferralID == parentID).FirstOrDefault();
                         Patient = Referral.Patient;
                         break;
                 }

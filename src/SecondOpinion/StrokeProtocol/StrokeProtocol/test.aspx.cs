@@ -2,7 +2,6 @@ using System.Text;
 using System.Web.UI;
 using SecondOpinion;
 using MediaFuture.Web.FormInput;
-using StrokeProtocol.Custom_Bus;
 
 namespace StrokeProtocol
 {

@@ -1,0 +1,41 @@
+#!/usr/bin/env bash
+# Starts the site: the project's MariaDB, fastcgi-mono-server4 for src/ and nginx on 127.0.0.1 (PORT, default 8085).
+# Build first (dotnet build src/StrokeProtocol.csproj). Ctrl-C (or SIGTERM) stops what it started.
+set -euo pipefail
+root=$(cd "$(dirname "$0")/.." && pwd)
+port=${PORT:-8085}
+fcgi=${FCGI_PORT:-9085}
+data=$root/.data
+mkdir -p "$data/nginx"
+db_was_up=$(mariadb-admin --no-defaults -S "$data/mariadb.sock" -uroot ping >/dev/null 2>&1 && echo 1 || echo 0)
+bash "$root/run/db.sh"
+sed -e "s|@ROOT@|$root|g" -e "s|@DATA@|$data|g" -e "s|@PORT@|$port|g" -e "s|@FCGI@|$fcgi|g" \
+    "$root/run/nginx.conf" > "$data/nginx/nginx.conf"
+if [ "$(id -u)" = 0 ]; then sed -i '1i user root;' "$data/nginx/nginx.conf"; fi
+
+fastcgi-mono-server4 --applications=/:"$root/src" --socket=tcp:127.0.0.1:$fcgi \
+    --logfile="$data/fastcgi.log" --loglevels=Standard > "$data/fastcgi.out" 2>&1 &
+fpid=$!
+nginx -p "$data/nginx" -c "$data/nginx/nginx.conf" -g 'daemon off;' &
+npid=$!
+stop() {
+    trap - EXIT INT TERM
+    kill "$npid" "$fpid" 2>/dev/null || true
+    wait "$npid" "$fpid" 2>/dev/null || true
+    if [ "$db_was_up" = 0 ]; then bash "$root/run/db.sh" stop; fi
+    exit 0
+}
+trap stop EXIT INT TERM
+
+until curl -s -o /dev/null "http://127.0.0.1:$port/"; do sleep 0.5; done
+base=http://127.0.0.1:$port
+echo "StrokeProtocol is served at $base/"
+echo "  Install:          $base/Plugins/StrokeProtocol/Install.aspx"
+echo "  New patient:      $base/StrokeProtocol/_default.aspx?pidt=Root  (or ?pidt=Site&pid=1)"
+echo "  Existing patient: $base/StrokeProtocol/_default.aspx?pidt=Patient&pid=N  (or ?pidt=Referral&pid=N)"
+echo "  Open protocol:    $base/StrokeProtocol/_default.aspx?oid=N"
+echo "  NIHSS popout:     $base/SecondOpinion/StrokeProtocol/StrokeProtocol/NIHSSPopout.aspx?oid=N"
+echo "  Test page:        $base/SecondOpinion/StrokeProtocol/StrokeProtocol/test.aspx"
+echo "  Host store:       $base/host.axd   Delete (host's part): $base/delete.axd?id=N"
+echo "Ctrl-C stops it."
+wait "$npid"
