@@ -572,7 +572,7 @@ namespace StrokeProtocol
         private DateTime toUTC(String datetime)
         {
             DateTime dateScanner;
-            DateTime.TryParseExact(datetime, ((_default)this.Page).getDateFormat() + " HH:mm", new CultureInfo("en-US"), System.Globalization.DateTimeStyles.None, out dateScanner);
+            DateTime.TryParseExact(datetime, (this.Page is _default ? ((_default)this.Page).getDateFormat() : this.hfDateFormat.Value) + " HH:mm", new CultureInfo("en-US"), System.Globalization.DateTimeStyles.None, out dateScanner);
             return dateScanner.ToUniversalTime();
         }
     }

@@ -23,6 +23,7 @@ namespace StrokeProtocol
                 Document = unitOfWork.DbContext.Documents.Where(d => d.DocumentID == objectID).FirstOrDefault();
                 Patient = Document.Patient;
                 Referral = Document.Referral;
+                ((HiddenField)NIHSSC.FindControl("hfDateFormat")).Value = Document.Patient.Site.DateFormat ?? "MM/dd/yyyy";
             }
 
             InEditMode = true;

@@ -1,0 +1,1 @@
+<%@ Application Inherits="StrokeProtocol.Global" Language="C#" %>
