@@ -3,6 +3,7 @@
 // provider manifest (the store types StrokeProtocol's entities and EF's __MigrationHistory table use) and the
 // creation of the database and its tables. Written from EF6's provider contract only.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Data.Common;
 using System.Data.Entity.Core;
@@ -11,6 +12,7 @@ using System.Data.Entity.Core.Common.CommandTrees;
 using System.Data.Entity.Core.Metadata.Edm;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Xml;
 
 namespace MySql.Data.MySqlClient
@@ -18,6 +20,20 @@ namespace MySql.Data.MySqlClient
     public sealed class MySqlProviderServices : DbProviderServices
     {
         public static readonly MySqlProviderServices Instance = new MySqlProviderServices();
+
+        // MariaDB (10.6+) names its system character set "utf8mb3" in the metadata of SHOW WARNINGS,
+        // information_schema and the like; MySql.Data 6.9 knows it only as "utf8" and fails reading such a
+        // result (e.g. after any statement that leaves a warning). Teach the driver the name once.
+        static MySqlProviderServices()
+        {
+            var field = typeof(MySqlConnection).Assembly.GetType("MySql.Data.MySqlClient.CharSetMap")
+                ?.GetField("mapping", BindingFlags.NonPublic | BindingFlags.Static);
+            var map = field?.GetValue(null) as IDictionary;
+            if (map != null && map.Contains("utf8") && !map.Contains("utf8mb3"))
+            {
+                map["utf8mb3"] = map["utf8"];
+            }
+        }
 
         private MySqlProviderServices()
         {

@@ -12,19 +12,19 @@ namespace StrokeProtocol.Tests
         private readonly Browser _Browser = new Browser();
 
         /// <summary>The registration of a new patient at site 1 (MM/dd/yyyy), filled in and valid.</summary>
-        public static WebPage NewPatientForm(Browser browser, string visibleID, string lastName = "Stroke")
+        public static WebPage NewPatientForm(Browser browser, string visibleID, string lastName = null)
         {
             Assert.Equal(HttpStatusCode.OK, browser.Get("/Plugins/StrokeProtocol/Install.aspx").Status);
             return browser.Get(Form + "?pidt=Root")
-                .Set("lstSites", "1").Set("txtVisibleID", visibleID).Set("txtFirstName", "Ann").Set("txtLastName", lastName)
+                .Set("lstSites", "1").Set("txtVisibleID", visibleID).Set("txtFirstName", "Ann").Set("txtLastName", lastName ?? "L" + visibleID)
                 .Set("txtDateOfBirth", "12/31/1950").Check("rbFemale").Set("txtWeight", "70").Check("rbWeightKGS").Set("txtAge", "64");
         }
 
         public static int DocumentOf(Browser browser, string visibleID)
         {
             var host = browser.Host();
-            var patient = host["Patients"].Single(p => (string)p["VisibleID"] == visibleID);
-            return (int)host["Documents"].Last(d => (int)d["PatientID"] == (int)patient["PatientID"])["DocumentID"];
+            var patient = host["Patients"].Single(p => p["VisibleID"] == visibleID);
+            return int.Parse(host["Documents"].Last(d => d["PatientID"] == patient["PatientID"])["DocumentID"]);
         }
 
         [Fact]
@@ -33,21 +33,22 @@ namespace StrokeProtocol.Tests
             var visibleID = "NP-" + Guid.NewGuid().ToString("N").Substring(0, 8);
             var refused = _Browser.Post(NewPatientForm(_Browser, visibleID).Set("txtFirstName", ""), "btnSubmit");
             Assert.Contains("The first name is required.", refused.Html);
-            Assert.DoesNotContain(_Browser.Host()["Patients"], p => (string)p["VisibleID"] == visibleID);
+            Assert.DoesNotContain(_Browser.Host()["Patients"], p => p["VisibleID"] == visibleID);
 
             var created = _Browser.Post(refused.Set("txtFirstName", "Ann"), "btnSubmit");
             var host = _Browser.Host();
-            var patient = host["Patients"].Single(p => (string)p["VisibleID"] == visibleID);
+            var patient = host["Patients"].Single(p => p["VisibleID"] == visibleID);
             Assert.Equal("Ann", patient["FirstName"]);
             Assert.Equal("1950-12-31", patient["DateOfBirth"]);
-            var referral = host["Referrals"].Single(r => (int)r["PatientID"] == (int)patient["PatientID"]);
+            var referral = host["Referrals"].Single(r => r["PatientID"] == patient["PatientID"]);
             Assert.Equal("Neurology", referral["Specialty"]);
-            Assert.Equal(4, referral["Urgency"]);
+            Assert.Equal("4", referral["Urgency"]);
             Assert.Equal("StrokeProtocol", referral["Summary"]);
-            var document = host["Documents"].Single(d => (int)d["ReferralID"] == (int)referral["ReferralID"]);
+            var document = host["Documents"].Single(d => d["ReferralID"] == referral["ReferralID"]);
             Assert.Equal("81806969-34bf-428b-9dbb-f2ad6be634d6", document["Type"]);
+            var documentID = int.Parse(document["DocumentID"]);
             using (var scope = new UnitOfWorkScope())
-                Assert.Equal(64, scope.DbContext.Registrations.Single(r => r.DocumentID == (int)document["DocumentID"]).Age);
+                Assert.Equal(64, scope.DbContext.Registrations.Single(r => r.DocumentID == documentID).Age);
             Assert.Contains("txtChiefComplaint", created.Html);
             Assert.Contains("btnSubmit", created.Html);
         }
@@ -70,7 +71,7 @@ namespace StrokeProtocol.Tests
                 .Set("txtDateOfBirth", "12/31/1950"), "btnSubmit");
             Assert.Contains("Please choose a gender.", noGender.Html);
             Assert.Contains("A valid date is required.", noGender.Html);
-            Assert.DoesNotContain(_Browser.Host()["Patients"], p => (string)p["VisibleID"] == visibleID);
+            Assert.DoesNotContain(_Browser.Host()["Patients"], p => p["VisibleID"] == visibleID);
         }
 
         [Fact]
@@ -78,17 +79,18 @@ namespace StrokeProtocol.Tests
         {
             var visibleID = "MP-" + Guid.NewGuid().ToString("N").Substring(0, 8);
             _Browser.Post(NewPatientForm(_Browser, visibleID), "btnSubmit");
-            var first = _Browser.Host()["Patients"].Single(p => (string)p["VisibleID"] == visibleID);
+            var first = _Browser.Host()["Patients"].Single(p => p["VisibleID"] == visibleID);
 
             var listed = _Browser.Post(NewPatientForm(_Browser, visibleID, "Other"), "btnSubmit");
             Assert.Contains("launchMatchedPatients()", listed.Html);
-            Assert.Contains("Stroke", listed.Text("lstvMatchedPatients_ctrl0_lblLastName"));
-            Assert.Single(_Browser.Host()["Patients"], p => (string)p["VisibleID"] == visibleID);
+            Assert.Contains("Ann L" + visibleID + ", patient ID " + visibleID, listed.Html);
+            Assert.Contains("chooseMatchedPatient(" + first["PatientID"] + ")", listed.Html);
+            Assert.Single(_Browser.Host()["Patients"], p => p["VisibleID"] == visibleID);
 
-            _Browser.Post(listed.Set("hidExistingPatientID", first["PatientID"].ToString()), "btnNewPatient");
-            var documents = _Browser.Host()["Documents"].Where(d => (int)d["PatientID"] == (int)first["PatientID"]);
+            _Browser.Post(listed.Set("hidExistingPatientID", first["PatientID"]), "btnNewPatient");
+            var documents = _Browser.Host()["Documents"].Where(d => d["PatientID"] == first["PatientID"]);
             Assert.Equal(2, documents.Count());
-            Assert.Single(_Browser.Host()["Patients"], p => (string)p["VisibleID"] == visibleID);
+            Assert.Single(_Browser.Host()["Patients"], p => p["VisibleID"] == visibleID);
         }
 
         [Fact]
@@ -97,8 +99,8 @@ namespace StrokeProtocol.Tests
             var visibleID = "EP-" + Guid.NewGuid().ToString("N").Substring(0, 8);
             _Browser.Post(NewPatientForm(_Browser, visibleID, "Existing"), "btnSubmit");
             var host = _Browser.Host();
-            var patient = host["Patients"].Single(p => (string)p["VisibleID"] == visibleID);
-            var referral = host["Referrals"].Single(r => (int)r["PatientID"] == (int)patient["PatientID"]);
+            var patient = host["Patients"].Single(p => p["VisibleID"] == visibleID);
+            var referral = host["Referrals"].Single(r => r["PatientID"] == patient["PatientID"]);
 
             var fromPatient = _Browser.Get(Form + "?pidt=Patient&pid=" + patient["PatientID"]);
             Assert.Equal("Existing", fromPatient.Fields[fromPatient.Name("RegistrationC_txtLastName")]);

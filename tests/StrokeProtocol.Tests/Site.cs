@@ -7,8 +7,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Text.RegularExpressions;
-using System.Web;
-using System.Web.Script.Serialization;
+using Newtonsoft.Json;
 using MySql.Data.MySqlClient;
 using Xunit;
 
@@ -124,20 +123,21 @@ namespace StrokeProtocol.Tests
             {
                 var a = Attributes(input.Value);
                 if (!a.ContainsKey("name")) continue;
+                var type = a.ContainsKey("type") ? a["type"].ToLowerInvariant() : "text";
+                var value = a.ContainsKey("value") ? a["value"] : type == "radio" || type == "checkbox" ? "on" : "";
                 if (a.ContainsKey("id"))
                 {
                     _NameOfID[a["id"]] = a["name"];
-                    _ValueOfID[a["id"]] = a.ContainsKey("value") ? a["value"] : "on";
+                    _ValueOfID[a["id"]] = value;
                 }
-                var type = a.ContainsKey("type") ? a["type"].ToLowerInvariant() : "text";
                 if (type == "submit" || type == "button" || type == "image") continue;
                 if ((type == "radio" || type == "checkbox") && !a.ContainsKey("checked")) continue;
-                Fields[a["name"]] = a.ContainsKey("value") ? a["value"] : "on";
+                Fields[a["name"]] = value;
             }
             foreach (Match area in Regex.Matches(html, @"<textarea\s([^>]*)>(.*?)</textarea>", RegexOptions.Singleline | RegexOptions.IgnoreCase))
             {
                 var a = Attributes(area.Groups[1].Value);
-                Fields[a["name"]] = HttpUtility.HtmlDecode(area.Groups[2].Value.TrimStart('\r', '\n'));
+                Fields[a["name"]] = WebUtility.HtmlDecode(area.Groups[2].Value.TrimStart('\r', '\n'));
                 _NameOfID[a["id"]] = a["name"];
             }
             foreach (Match select in Regex.Matches(html, @"<select\s([^>]*)>(.*?)</select>", RegexOptions.Singleline | RegexOptions.IgnoreCase))
@@ -184,14 +184,14 @@ namespace StrokeProtocol.Tests
         {
             var match = Regex.Match(Html, "<(\\w+)[^>]*id=\"(?:\\w+_)?" + id + "\"[^>]*>(.*?)</\\1>", RegexOptions.Singleline);
             Assert.True(match.Success, id + " is not on the page");
-            return HttpUtility.HtmlDecode(match.Groups[2].Value);
+            return WebUtility.HtmlDecode(match.Groups[2].Value);
         }
 
         private static Dictionary<string, string> Attributes(string tag)
         {
             return Regex.Matches(tag, @"([\w:-]+)=""([^""]*)""").Cast<Match>()
                 .GroupBy(m => m.Groups[1].Value.ToLowerInvariant())
-                .ToDictionary(g => g.Key, g => HttpUtility.HtmlDecode(g.First().Groups[2].Value));
+                .ToDictionary(g => g.Key, g => WebUtility.HtmlDecode(g.First().Groups[2].Value));
         }
     }
 
@@ -218,11 +218,10 @@ namespace StrokeProtocol.Tests
         }
 
         /// <summary>The host stand-in's store (host.axd): table name to rows.</summary>
-        public Dictionary<string, List<Dictionary<string, object>>> Host()
+        public Dictionary<string, List<Dictionary<string, string>>> Host()
         {
             var json = _Client.GetStringAsync("/host.axd").Result;
-            var store = (Dictionary<string, object>)new JavaScriptSerializer().DeserializeObject(json);
-            return store.ToDictionary(p => p.Key, p => ((object[])p.Value).Cast<Dictionary<string, object>>().ToList());
+            return JsonConvert.DeserializeObject<Dictionary<string, List<Dictionary<string, string>>>>(json);
         }
     }
 }
