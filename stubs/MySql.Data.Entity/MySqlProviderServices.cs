@@ -1,7 +1,8 @@
 // Stand-in for MySQL Connector/NET's Entity Framework 6 provider (MySql.Data.Entity), which no registry here
 // serves: the EF6 DbProviderServices for "MySql.Data.MySqlClient" over the served MySql.Data driver, with the
-// provider manifest (the store types StrokeProtocol's entities and EF's __MigrationHistory table use) and the
-// creation of the database and its tables. Written from EF6's provider contract only.
+// provider manifest (the store types StrokeProtocol's entities and EF's __MigrationHistory table use), the
+// creation of the database and its tables, and the driver's name for MariaDB's utf8mb3. Written from EF6's
+// provider contract only.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -129,7 +129,7 @@ namespace MySql.Data.MySqlClient
                     s = Build(limit.Argument);
                     if (s.Limit != null)
                     {
-                        s = Wrap(s, "Limit" + ++_aliasCount);
+                        s = Wrap(s, "_Limit" + ++_aliasCount);
                     }
                     s.Limit = Sql(limit.Limit);
                     return s;

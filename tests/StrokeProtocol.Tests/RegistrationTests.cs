@@ -11,13 +11,22 @@ namespace StrokeProtocol.Tests
         private const string Form = "/StrokeProtocol/_default.aspx";
         private readonly Browser _Browser = new Browser();
 
-        /// <summary>The registration of a new patient at site 1 (MM/dd/yyyy), filled in and valid.</summary>
-        public static WebPage NewPatientForm(Browser browser, string visibleID, string lastName = null)
+        /// <summary>The registration of a new patient at site 1 (MM/dd/yyyy) or 2 (dd/MM/yyyy), filled in and valid.</summary>
+        public static WebPage NewPatientForm(Browser browser, string visibleID, string lastName = null, int site = 1)
         {
             Assert.Equal(HttpStatusCode.OK, browser.Get("/Plugins/StrokeProtocol/Install.aspx").Status);
-            return browser.Get(Form + "?pidt=Root")
-                .Set("lstSites", "1").Set("txtVisibleID", visibleID).Set("txtFirstName", "Ann").Set("txtLastName", lastName ?? "L" + visibleID)
-                .Set("txtDateOfBirth", "12/31/1950").Check("rbFemale").Set("txtWeight", "70").Check("rbWeightKGS").Set("txtAge", "64");
+            return browser.Get(Form + (site == 1 ? "?pidt=Root" : "?pidt=Site&pid=" + site))
+                .Set("lstSites", site.ToString()).Set("txtVisibleID", visibleID).Set("txtFirstName", "Ann").Set("txtLastName", lastName ?? "L" + visibleID)
+                .Set("txtDateOfBirth", site == 1 ? "12/31/1950" : "31/12/1950").Check("rbFemale").Set("txtWeight", "70").Check("rbWeightKGS").Set("txtAge", "64");
+        }
+
+        /// <summary>A new protocol: the page that shows its sections in edit mode.</summary>
+        public static WebPage NewProtocol(Browser browser, out int documentID, int site = 1)
+        {
+            var visibleID = "P-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var page = browser.Post(NewPatientForm(browser, visibleID, null, site), "btnSubmit");
+            documentID = DocumentOf(browser, visibleID);
+            return page;
         }
 
         public static int DocumentOf(Browser browser, string visibleID)
