@@ -6,14 +6,14 @@ root=$(cd "$(dirname "$0")/.." && pwd)
 port=${PORT:-8085}
 fcgi=${FCGI_PORT:-9085}
 data=$root/.data
-mkdir -p "$data/nginx-$port"
+mkdir -p "$data/nginx-$port" "$data/tmp-$port"
 db_was_up=$(mariadb-admin --no-defaults -S "$data/mariadb.sock" -uroot ping >/dev/null 2>&1 && echo 1 || echo 0)
 bash "$root/run/db.sh"
 sed -e "s|@ROOT@|$root|g" -e "s|@DATA@|$data/nginx-$port|g" -e "s|@PORT@|$port|g" -e "s|@FCGI@|$fcgi|g" \
     "$root/run/nginx.conf" > "$data/nginx-$port/nginx.conf"
 if [ "$(id -u)" = 0 ]; then sed -i '1i user root;' "$data/nginx-$port/nginx.conf"; fi
 
-fastcgi-mono-server4 --applications=/:"$root/src" --socket=tcp:127.0.0.1:$fcgi \
+TMPDIR="$data/tmp-$port" fastcgi-mono-server4 --applications=/:"$root/src" --socket=tcp:127.0.0.1:$fcgi \
     --logfile="$data/fastcgi-$port.log" --loglevels=Standard > "$data/fastcgi-$port.out" 2>&1 &
 fpid=$!
 nginx -p "$data/nginx-$port" -c "$data/nginx-$port/nginx.conf" -g 'daemon off;' &

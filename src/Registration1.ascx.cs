@@ -445,6 +445,7 @@ namespace StrokeProtocol
 
                         rbOWYes.Checked = regRecord.OnsetWitnessed;
                         rbOWNo.Checked = !regRecord.OnsetWitnessed;
+                        lblOnsetWitnessed.Text = regRecord.OnsetWitnessed ? "Yes" : "No";
 
                         rbWWSYes.Checked = regRecord.WokeWithSymptoms;
                         rbWWSNo.Checked = !regRecord.WokeWithSymptoms;

@@ -12,7 +12,7 @@ namespace StrokeProtocol.Tests
 
         private static WebPage FillSections(WebPage page)
         {
-            return page
+            return page.Check("rbOWYes").Check("rbLeft")
                 .Set("txtChiefComplaint", "Sudden weakness").Check("chkAphasia").Check("chkDysarthria")
                 .Set("txtVSBP", "150/90").Set("txtONF", "<none>").Check("rbCEAbnormal").Set("txtCEExplain", "Murmur")
                 .Set("txtLAIGlucose", "7.2").Check("rbLAIECGAFib").Check("rbLAICTScanEarly").Set("txtLAICTScanAddInfo", "Left MCA")
@@ -33,6 +33,8 @@ namespace StrokeProtocol.Tests
             int documentID;
             _Browser.Post(FillSections(RegistrationTests.NewProtocol(_Browser, out documentID)), "btnSubmit");
             var read = Open(documentID);
+            Assert.Equal("Female", read.Text("lblGender"));
+            Assert.Equal("Yes", read.Text("lblOnsetWitnessed"));
             Assert.Equal("Sudden weakness", read.Text("lblChiefComplaint"));
             Assert.Equal("Aphasia, Dysarthria", read.Text("lblCognition"));
             Assert.Equal("150/90", read.Text("lblVSBP"));
