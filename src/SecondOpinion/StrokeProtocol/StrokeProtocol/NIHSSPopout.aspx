@@ -6,7 +6,7 @@
 <head>
   <title>NIH stroke scale</title>
   <script src="/lib/jquery/jquery.min.js"></script>
-  <script type="text/javascript">$(function () { $('.dfmt').text($('#hfDateFormat').val()); });</script>
+  <script type="text/javascript">$(function () { $('.dfmt').text($('#NIHSSC_hfDateFormat').val()); });</script>
 </head>
 <body>
 <form id="form1" runat="server">
