@@ -41,11 +41,9 @@ namespace StrokeProtocol.Tests
             MySqlConnection.ClearAllPools();
         }
 
-        public static void Run(string file, string arguments, IDictionary<string, string> environment = null)
+        public static void Run(string file, string arguments)
         {
             var info = new ProcessStartInfo(file, arguments) { UseShellExecute = false, WorkingDirectory = Root };
-            foreach (var pair in environment ?? new Dictionary<string, string>())
-                info.EnvironmentVariables[pair.Key] = pair.Value;
             using (var process = Process.Start(info))
             {
                 process.WaitForExit();
