@@ -1,29 +1,17 @@
 using System;
-using System.Configuration;
 using System.Data.Entity;
 using System.Linq;
-using MySql.Data.MySqlClient;
 using Xunit;
 
 namespace StrokeProtocol.Tests
 {
     public class DatabaseTests
     {
-        private static readonly string ConnectionString = ConfigurationManager.ConnectionStrings["DbContextStrokeProtocolPlugin"].ConnectionString;
 
         public DatabaseTests()
         {
             MariaDb.Fresh();
             Database.SetInitializer(new StrokeProtocolDbContextInitializer());
-        }
-
-        private static object Scalar(string sql)
-        {
-            using (var connection = new MySqlConnection(ConnectionString))
-            {
-                connection.Open();
-                return new MySqlCommand(sql, connection).ExecuteScalar();
-            }
         }
 
         [Fact]
@@ -35,7 +23,7 @@ namespace StrokeProtocol.Tests
                 ((DbContext)scope.DbContext).Database.Initialize(true);
                 Assert.Equal(0, scope.DbContext.Registrations.Count());
             }
-            var tables = Scalar("SELECT CONVERT(GROUP_CONCAT(table_name ORDER BY table_name) USING utf8mb4) FROM information_schema.tables WHERE table_schema = 'strokeprotocol' AND table_name <> '__MigrationHistory'");
+            var tables = MariaDb.Scalar("SELECT CONVERT(GROUP_CONCAT(table_name ORDER BY table_name) USING utf8mb4) FROM information_schema.tables WHERE table_schema = 'strokeprotocol' AND table_name <> '__MigrationHistory'");
             Assert.Equal("contraindication,examination,labsandinvestigation,medicalhisotry,nihsscale,registration,strokeprotocol,thrombolysis", tables);
             using (var scope = new UnitOfWorkScope())
                 ((DbContext)scope.DbContext).Database.Initialize(true);

@@ -1,16 +1,13 @@
 using System;
-using System.Configuration;
 using System.Data.Entity;
 using System.IO;
 using System.Linq;
-using MySql.Data.MySqlClient;
 using Xunit;
 
 namespace StrokeProtocol.Tests
 {
     public class MigrationTests
     {
-        private static readonly string ConnectionString = ConfigurationManager.ConnectionStrings["DbContextStrokeProtocolPlugin"].ConnectionString;
 
         // Turns the tables the plug-in creates today back into their shape from before the four migrations (what their
         // Down methods do), with one old row each and no history table.
@@ -23,24 +20,15 @@ namespace StrokeProtocol.Tests
             INSERT INTO labsandinvestigation (DocumentID, Glucose, ECGNormal, ECGAtrialFibrillation, ECGAtrialFlutter, ECGIschemicChanges, ECGOther)
                 VALUES (7, '5.1', 1, 0, 0, 0, 'none')";
 
-        private static object Scalar(string sql)
-        {
-            using (var connection = new MySqlConnection(ConnectionString))
-            {
-                connection.Open();
-                return new MySqlCommand(sql, connection).ExecuteScalar();
-            }
-        }
-
         private static string Columns(string table)
         {
-            return (string)Scalar("SELECT CONVERT(GROUP_CONCAT(column_name, ' ', column_type, IF(is_nullable = 'NO', ' not null', '') ORDER BY ordinal_position SEPARATOR ', ') USING utf8mb4)"
+            return (string)MariaDb.Scalar("SELECT CONVERT(GROUP_CONCAT(column_name, ' ', column_type, IF(is_nullable = 'NO', ' not null', '') ORDER BY ordinal_position SEPARATOR ', ') USING utf8mb4)"
                 + " FROM information_schema.columns WHERE table_schema = 'strokeprotocol' AND table_name = '" + table + "'");
         }
 
         private static string Snapshot()
         {
-            return (string)Scalar("SELECT CONVERT(CONCAT_WS(' | ', (SELECT GROUP_CONCAT(table_name, '.', column_name, ' ', column_type ORDER BY table_name, ordinal_position)"
+            return (string)MariaDb.Scalar("SELECT CONVERT(CONCAT_WS(' | ', (SELECT GROUP_CONCAT(table_name, '.', column_name, ' ', column_type ORDER BY table_name, ordinal_position)"
                 + " FROM information_schema.columns WHERE table_schema = 'strokeprotocol'), (SELECT GROUP_CONCAT(MigrationId, ContextKey, MD5(Model)) FROM __MigrationHistory),"
                 + " (SELECT COUNT(*) FROM registration), (SELECT COUNT(*) FROM labsandinvestigation)) USING utf8mb4)");
         }
@@ -52,7 +40,7 @@ namespace StrokeProtocol.Tests
             MariaDb.DropDatabase();
             using (var context = new fpStrokeProtocolDbContext())
                 context.Database.Create();
-            Scalar(Before);
+            MariaDb.Scalar(Before);
             Assert.EndsWith("OnsetWitnessed tinyint(1) not null, LastSeenWell datetime not null, ArrivalAtED datetime not null, ConsutBegan datetime not null, CTHead datetime not null", Columns("registration"));
             Assert.EndsWith("ECGIschemicChanges tinyint(1) not null, ECGOther varchar(1024) not null", Columns("labsandinvestigation"));
 
@@ -62,7 +50,7 @@ namespace StrokeProtocol.Tests
                 + " CTScanHyperdense tinyint(1) not null, CTScanOldRemoteIschemia tinyint(1) not null, CTScanOther tinyint(1) not null, ECGAddInfo varchar(1024) not null,"
                 + " CTScanAddInfo varchar(1024) not null", Columns("labsandinvestigation"));
             Assert.Equal("201412091910502_wokewithsympt,201412152238351_AgeToRegistration,201412170025166_CTScanToLabs,201412172111321_OthersToLabs",
-                Scalar("SELECT CONVERT(GROUP_CONCAT(MigrationId ORDER BY MigrationId) USING utf8mb4) FROM __MigrationHistory WHERE ContextKey = 'StrokeProtocol.Migrations.Configuration'"));
+                MariaDb.Scalar("SELECT CONVERT(GROUP_CONCAT(MigrationId ORDER BY MigrationId) USING utf8mb4) FROM __MigrationHistory WHERE ContextKey = 'StrokeProtocol.Migrations.Configuration'"));
 
             // The pages' first use (their initializer checks the model against the last migration's), then a round trip.
             Database.SetInitializer(new StrokeProtocolDbContextInitializer());

@@ -20,6 +20,7 @@ namespace StrokeProtocol.Tests
     {
         private static bool _Fresh;
         public static readonly string Root = FindRoot();
+        public static readonly string ConnectionString = ConfigurationManager.ConnectionStrings["DbContextStrokeProtocolPlugin"].ConnectionString;
 
         public static void Fresh()
         {
@@ -35,10 +36,19 @@ namespace StrokeProtocol.Tests
         /// <summary>Drops the plug-in database with the mariadb client.</summary>
         public static void DropDatabase()
         {
-            var builder = new MySqlConnectionStringBuilder(ConfigurationManager.ConnectionStrings["DbContextStrokeProtocolPlugin"].ConnectionString);
+            var builder = new MySqlConnectionStringBuilder(ConnectionString);
             Run("mariadb", string.Format("--no-defaults -h{0} -P{1} -u{2} -p{3} -e \"DROP DATABASE IF EXISTS {4}\"",
                 builder.Server, builder.Port, builder.UserID, builder.Password, builder.Database));
             MySqlConnection.ClearAllPools();
+        }
+
+        public static object Scalar(string sql)
+        {
+            using (var connection = new MySqlConnection(ConnectionString))
+            {
+                connection.Open();
+                return new MySqlCommand(sql, connection).ExecuteScalar();
+            }
         }
 
         public static void Run(string file, string arguments)
