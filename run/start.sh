@@ -13,7 +13,7 @@ sed -e "s|@ROOT@|$root|g" -e "s|@DATA@|$data/nginx-$port|g" -e "s|@PORT@|$port|g
     "$root/run/nginx.conf" > "$data/nginx-$port/nginx.conf"
 if [ "$(id -u)" = 0 ]; then sed -i '1i user root;' "$data/nginx-$port/nginx.conf"; fi
 
-TMPDIR="$data/tmp-$port" fastcgi-mono-server4 --applications=/:"$root/src" --socket=tcp:127.0.0.1:$fcgi \
+SECONDOPINION_STORE="$data/host-store-$port.xml" TMPDIR="$data/tmp-$port" fastcgi-mono-server4 --applications=/:"$root/src" --socket=tcp:127.0.0.1:$fcgi \
     --logfile="$data/fastcgi-$port.log" --loglevels=Standard > "$data/fastcgi-$port.out" 2>&1 &
 fpid=$!
 nginx -p "$data/nginx-$port" -c "$data/nginx-$port/nginx.conf" -g 'daemon off;' &

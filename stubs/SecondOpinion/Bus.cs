@@ -12,6 +12,7 @@ namespace SecondOpinion
         {
             lock (HostStore.AuditEntries)
                 HostStore.AuditEntries.Add(auditParams);
+            HostStore.Write();
             Console.WriteLine("Audit: {0} {1} {2} by {3}", auditParams.Action, auditParams.ObjectType, auditParams.ObjectID, auditParams.CUUsername);
         }
     }

@@ -1,9 +1,12 @@
-// Stand-in for the SecondOpinion host's database (the real host cannot be had): one process-wide store in memory.
+// Stand-in for the SecondOpinion host's database (the real host cannot be had): one process-wide store in memory,
+// kept in the file that SECONDOPINION_STORE names (run/start.sh sets it): read at first use, written on each save.
 // It starts with two sites, the signed-in user and the host's consultation document type; the rest comes from the plug-in.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 
 namespace SecondOpinion
 {
@@ -12,9 +15,20 @@ namespace SecondOpinion
         private static readonly Dictionary<Type, IList> _Tables = new Dictionary<Type, IList>();
         private static readonly Dictionary<Type, int> _LastIDs = new Dictionary<Type, int>();
         public static readonly List<AuditParams> AuditEntries = new List<AuditParams>();
+        private static readonly string _Path = Environment.GetEnvironmentVariable("SECONDOPINION_STORE");
+        private static readonly DataContractSerializer _Serializer = new DataContractSerializer(typeof(object[]), new[]
+        {
+            typeof(object[]), typeof(AuditParams[]), typeof(Site), typeof(User), typeof(Patient), typeof(Specialty), typeof(Referral), typeof(PAssembly),
+            typeof(DocumentType), typeof(Comment), typeof(Document), typeof(Consultation), typeof(List<Comment>), typeof(List<PRelationship>)
+        }, int.MaxValue, false, true, null);
 
         static HostStore()
         {
+            if (_Path != null && File.Exists(_Path))
+            {
+                Read();
+                return;
+            }
             Save(new object[]
             {
                 new Site { Name = "City Hospital", DateFormat = "MM/dd/yyyy" },
@@ -59,8 +73,45 @@ namespace SecondOpinion
                     Table(entity.GetType()).Remove(entity);
                     count++;
                 }
+                Write();
             }
             return count;
+        }
+
+        /// <summary>
+        /// Writes the audit log and each table with its last id to the store's file.
+        /// </summary>
+        public static void Write()
+        {
+            if (_Path == null) return;
+            lock (_Tables)
+            {
+                var state = new List<object>();
+                lock (AuditEntries)
+                    state.Add(AuditEntries.ToArray());
+                foreach (var table in _Tables)
+                {
+                    int id;
+                    _LastIDs.TryGetValue(table.Key, out id);
+                    state.AddRange(new object[] { table.Key.Name, id, table.Value.Cast<object>().ToArray() });
+                }
+                using (var file = File.Create(_Path))
+                    _Serializer.WriteObject(file, state.ToArray());
+            }
+        }
+
+        private static void Read()
+        {
+            object[] state;
+            using (var file = File.OpenRead(_Path))
+                state = (object[])_Serializer.ReadObject(file);
+            AuditEntries.AddRange((AuditParams[])state[0]);
+            for (int i = 1; i < state.Length; i += 3)
+            {
+                var type = typeof(HostStore).Assembly.GetType("SecondOpinion." + state[i]);
+                _LastIDs[type] = (int)state[i + 1];
+                _Tables[type] = ((object[])state[i + 2]).ToList();
+            }
         }
 
         private static IList Table(Type type)

@@ -14,7 +14,7 @@ using Xunit;
 namespace StrokeProtocol.Tests
 {
     /// <summary>
-    /// The project's MariaDB (run/db.sh) with the plug-in database dropped once per test run.
+    /// The project's MariaDB (run/db.sh) with the plug-in database and the test site's host store dropped once per test run.
     /// </summary>
     public static class MariaDb
     {
@@ -29,6 +29,7 @@ namespace StrokeProtocol.Tests
                 if (_Fresh) return;
                 Run("bash", Path.Combine(Root, "run", "db.sh"));
                 DropDatabase();
+                File.Delete(Path.Combine(Root, ".data", "host-store-8095.xml"));
                 _Fresh = true;
             }
         }
@@ -76,11 +77,16 @@ namespace StrokeProtocol.Tests
     public class SiteFixture : IDisposable
     {
         public const string Base = "http://127.0.0.1:8095";
-        private readonly Process _Site;
+        private Process _Site;
 
         public SiteFixture()
         {
             MariaDb.Fresh();
+            Start();
+        }
+
+        private void Start()
+        {
             var info = new ProcessStartInfo("bash", Path.Combine(MariaDb.Root, "run", "start.sh")) { UseShellExecute = false };
             info.EnvironmentVariables["PORT"] = "8095";
             info.EnvironmentVariables["FCGI_PORT"] = "9095";
@@ -92,10 +98,17 @@ namespace StrokeProtocol.Tests
                 {
                     if (client.Get("/SecondOpinion/StrokeProtocol/StrokeProtocol/test.aspx").Status == HttpStatusCode.OK) break;
                 }
-                catch (HttpRequestException) { }
+                catch (AggregateException) { }
                 if (i > 240) throw new TimeoutException("The site did not start.");
                 System.Threading.Thread.Sleep(500);
             }
+        }
+
+        /// <summary>Stops the site and starts it again, as a user does with run/start.sh.</summary>
+        public void Restart()
+        {
+            Dispose();
+            Start();
         }
 
         public void Dispose()
