@@ -29,7 +29,7 @@ namespace StrokeProtocol.Tests
                 if (_Fresh) return;
                 Run("bash", Path.Combine(Root, "run", "db.sh"));
                 DropDatabase();
-                File.Delete(Path.Combine(Root, ".data", "host-store-8095.xml"));
+                File.Delete(Path.Combine(Root, ".data", "host-store-" + SiteFixture.Port + ".xml"));
                 _Fresh = true;
             }
         }
@@ -76,7 +76,8 @@ namespace StrokeProtocol.Tests
     /// </summary>
     public class SiteFixture : IDisposable
     {
-        public const string Base = "http://127.0.0.1:8095";
+        public const string Port = "8095";
+        public const string Base = "http://127.0.0.1:" + Port;
         private Process _Site;
 
         public SiteFixture()
@@ -88,7 +89,7 @@ namespace StrokeProtocol.Tests
         private void Start()
         {
             var info = new ProcessStartInfo("bash", Path.Combine(MariaDb.Root, "run", "start.sh")) { UseShellExecute = false };
-            info.EnvironmentVariables["PORT"] = "8095";
+            info.EnvironmentVariables["PORT"] = Port;
             info.EnvironmentVariables["FCGI_PORT"] = "9095";
             _Site = Process.Start(info);
             var client = new Browser();
