@@ -573,7 +573,7 @@ namespace StrokeProtocol
         {
             DateTime dateScanner;
             DateTime.TryParseExact(datetime, (this.Page is _default ? ((_default)this.Page).getDateFormat() : this.hfDateFormat.Value) + " HH:mm", new CultureInfo("en-US"), System.Globalization.DateTimeStyles.None, out dateScanner);
-            return dateScanner.ToUniversalTime();
+            return DateTime.SpecifyKind(dateScanner, DateTimeKind.Utc);
         }
     }
 }

@@ -12,6 +12,7 @@ using MediaFuture.Web;
 using MediaFuture.Web.FormInput;
 using SecondOpinion.SOOEMRAPI;
 using System.Globalization;
+using Ganss.Xss;
 
 namespace StrokeProtocol
 {
@@ -58,7 +59,8 @@ namespace StrokeProtocol
         #region methods
         protected void Page_Load(object sender, EventArgs e)
         {
-            ((_default)this.Page).EditModeChanged += new EventHandler(EditModeChanged);
+            if (this.Page is _default)
+                ((_default)this.Page).EditModeChanged += new EventHandler(EditModeChanged);
         }
         protected void EditModeChanged(object sender, EventArgs e)
         {
@@ -383,7 +385,7 @@ namespace StrokeProtocol
             DateTime myDate;
             DateTime.TryParseExact(datetime, (this.Page as _default).getDateFormat() + " HH:mm", new CultureInfo("en-US"), DateTimeStyles.None, out myDate);
 
-            return myDate.ToUniversalTime();
+            return DateTime.SpecifyKind(myDate, DateTimeKind.Utc);
         }
 
         /// <summary>
@@ -416,8 +418,10 @@ namespace StrokeProtocol
                 }
                 if (Referral != null)
                 {
-                    txtReferralID.Text = lblReferralID.Text = Referral.SecondaryID;
-                    txtBody.Text = lblReferralBody.Text = Referral.Body;
+                    txtReferralID.Text = Referral.SecondaryID;
+                    lblReferralID.Text = HttpUtility.HtmlEncode(Referral.SecondaryID);
+                    txtBody.Text = Referral.Body;
+                    lblReferralBody.Text = new HtmlSanitizer { AllowedAttributes = { "face" } }.Sanitize(txtBody.Text);
                     (this.Page as _default).change_hidReferralID(Referral.ReferralID.ToString());
                 }
                 else

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using SecondOpinion;
@@ -23,7 +24,8 @@ namespace StrokeProtocol
         protected void Page_Load(object sender, EventArgs e)
         {
             // hook up our handler for the edit mode changed
-            ((_default)this.Page).EditModeChanged += new EventHandler(EditModeChanged);
+            if (this.Page is _default)
+                ((_default)this.Page).EditModeChanged += new EventHandler(EditModeChanged);
         }
 
         protected void EditModeChanged(object sender, EventArgs e)
@@ -85,7 +87,8 @@ namespace StrokeProtocol
                         chkMinorDeficits.Checked = contraindication.MinorDeficits;
                         lblRelContra.Text = buildLabelForCheckBoxes(new List<CheckBox>() { chkIntracranOrVascWithoutHist, chkMajorSurgery, chkMajorGIOrGU, chkAPericarditisSABactEndocarditis, chkPregnancy, chkMinorDeficits });
 
-                        txtCTTOther.Text = lblOtherContra.Text = contraindication.Other;
+                        txtCTTOther.Text = contraindication.Other;
+                        lblOtherContra.Text = HttpUtility.HtmlEncode(contraindication.Other);
                     }
                 }
 

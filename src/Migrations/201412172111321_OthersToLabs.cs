@@ -9,6 +9,7 @@ namespace StrokeProtocol.Migrations
         {
             AddColumn("LabsAndInvestigation", "ECGAddInfo", c => c.String(nullable: false, maxLength: 1024));
             AddColumn("LabsAndInvestigation", "CTScanAddInfo", c => c.String(nullable: false, maxLength: 1024));
+            Sql("UPDATE LabsAndInvestigation SET ECGAddInfo = IFNULL(ECGOther, ''), ECGOther = IF(IFNULL(ECGOther, '') = '', '0', '1'), CTScanAddInfo = IFNULL(CTScanOther, ''), CTScanOther = IF(IFNULL(CTScanOther, '') = '', '0', '1')");
             AlterColumn("LabsAndInvestigation", "ECGOther", c => c.Boolean(nullable: false));
             AlterColumn("LabsAndInvestigation", "CTScanOther", c => c.Boolean(nullable: false));
         }

@@ -6,6 +6,7 @@ using System.Web.UI.WebControls;
 using System.Text;
 using SecondOpinion;
 using System.Data;
+using Ganss.Xss;
 
 namespace StrokeProtocol
 {
@@ -146,7 +147,7 @@ namespace StrokeProtocol
             }
 
             lblTreat.Text = rbTreat.Checked ? "Yes" : rbDontTreat.Checked ? "No" : "";
-            lblConsultation.Text = txtBody.Text;
+            lblConsultation.Text = new HtmlSanitizer { AllowedAttributes = { "face" } }.Sanitize(txtBody.Text);
             
 
             EditModeChanged( new object(), new EventArgs() );

@@ -8,6 +8,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Data.Entity;
+using System.Globalization;
 using SecondOpinion;
 using MediaFuture.Web.FormInput;
 
@@ -137,7 +138,7 @@ namespace StrokeProtocol
         }
         private void initializeTime() 
         {
-            serverCurTime.Value = DateTime.UtcNow.ToString();
+            serverCurTime.Value = DateTime.UtcNow.ToString(new CultureInfo("en-US"));
             var bldr = new System.Text.StringBuilder();
             //function to calc ab time
             bldr.Append("$(window).load(function () { var sCurUTCTime = new Date($('#serverCurTime').val()); sCurUTCTime.setSeconds(sCurUTCTime.getSeconds() + 1); setInterval(function () { sCurUTCTime.setSeconds(sCurUTCTime.getSeconds() + 1); $('.lblCurTime').text(UtcToLocalTime(sCurUTCTime, Format.TimeAll)); ");
@@ -153,8 +154,8 @@ namespace StrokeProtocol
                     if (newReg != null)
                     {
                         DateTime resetTime = new DateTime();
-                        SeenWellTime.Value = (newReg.LastSeenWell == resetTime) ? "" : newReg.LastSeenWell.ToString();
-                        ArrivalAtED.Value = (newReg.ArrivalAtED == resetTime) ? "" : newReg.ArrivalAtED.ToString();
+                        SeenWellTime.Value = (newReg.LastSeenWell == resetTime) ? "" : newReg.LastSeenWell.ToString(new CultureInfo("en-US"));
+                        ArrivalAtED.Value = (newReg.ArrivalAtED == resetTime) ? "" : newReg.ArrivalAtED.ToString(new CultureInfo("en-US"));
 
                         bldr.Append("$('.lblSinceSeenWell').text(getTimeDifference(new Date($('#SeenWellTime').val()), sCurUTCTime)); $('.lblSinceEDArrival').text(getTimeDifference(new Date($('#ArrivalAtED').val()), sCurUTCTime));");
                     }
@@ -201,6 +202,7 @@ namespace StrokeProtocol
             {
                 var lobjectID = objectID;
                 Document = UnitOfWork.DbContext.Documents.Where(d => d.DocumentID == lobjectID).FirstOrDefault();
+                if (Document == null) throw new HttpException(404, "Document " + objectID + " was not found.");
                 
                 Patient = Document.Patient;
                 Referral = Document.Referral;

@@ -1,6 +1,6 @@
 // Stand-in for MySQL Connector/NET's Entity Framework 6 provider (MySql.Data.Entity), which no registry here
 // serves: the EF6 migrations SQL generator for the operations StrokeProtocol's four migrations and EF's
-// __MigrationHistory table produce: create table, add, alter and drop column, and the history rows (EF hands
+// __MigrationHistory table produce: create table, add, alter and drop column, their own SQL, and the history rows (EF hands
 // those over as command trees; their SQL comes from the provider's generator). Anything else is refused.
 using System;
 using System.Collections.Generic;
@@ -47,6 +47,11 @@ namespace MySql.Data.Entity
             if (drop != null)
             {
                 return "ALTER TABLE " + Table(drop.Table) + " DROP COLUMN " + MySqlSqlGenerator.Quote(drop.Name);
+            }
+            var sql = operation as SqlOperation;
+            if (sql != null)
+            {
+                return sql.Sql;
             }
             var history = operation as HistoryOperation;
             if (history != null)

@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Net;
+using SecondOpinion;
 using Xunit;
 
 namespace StrokeProtocol.Tests
@@ -23,6 +24,20 @@ namespace StrokeProtocol.Tests
                 Assert.All(types, t => Assert.Equal("StrokeProtocol", t["PAssembly"]));
                 Assert.Single(host["Specialties"], s => s["Name"] == "Neurology");
             }
+        }
+
+        [Fact]
+        public void DocumentTypesGetTheAssemblyThatIsAlreadyRegistered()
+        {
+            using (var uow = new SecondOpinion.UnitOfWorkScope())
+            {
+                uow.DbContext.Add(new PAssembly { DLL = "StrokeProtocol.dll", Namespece = "StrokeProtocol" });
+                uow.SaveChanges();
+            }
+            new Install().installPlugin();
+            var types = HostStore.All<DocumentType>().Where(t => t.GUID == "81806969-34bf-428b-9dbb-f2ad6be634d6");
+            Assert.Equal(4, types.Count());
+            Assert.All(types, t => Assert.Same(HostStore.All<PAssembly>().Single(), t.PAssembly));
         }
     }
 }

@@ -18,7 +18,7 @@ namespace StrokeProtocol.Tests
             INSERT INTO registration (DocumentID, HandednessRight, HandednessLeft, HandednessUnknown, OnsetWitnessed, LastSeenWell, ArrivalAtED, ConsutBegan, CTHead)
                 VALUES (7, 1, 0, 0, 1, '2014-12-01 10:00', '2014-12-01 11:00', '2014-12-01 11:10', '2014-12-01 11:20');
             INSERT INTO labsandinvestigation (DocumentID, Glucose, ECGNormal, ECGAtrialFibrillation, ECGAtrialFlutter, ECGIschemicChanges, ECGOther)
-                VALUES (7, '5.1', 1, 0, 0, 0, 'none')";
+                VALUES (7, '5.1', 1, 0, 0, 0, 'ST elevation')";
 
         private static string Columns(string table)
         {
@@ -60,7 +60,10 @@ namespace StrokeProtocol.Tests
                 var old = scope.DbContext.Registrations.Single(r => r.DocumentID == 7);
                 Assert.Equal(new DateTime(2014, 12, 1, 11, 20, 0), old.CTHead);
                 Assert.Equal(0, old.Age);
-                Assert.Equal("5.1", scope.DbContext.LabsAndInvestigations.Single(l => l.DocumentID == 7).Glucose);
+                var oldLabs = scope.DbContext.LabsAndInvestigations.Single(l => l.DocumentID == 7);
+                Assert.Equal("5.1", oldLabs.Glucose);
+                Assert.True(oldLabs.ECGOther && !oldLabs.CTScanOther);
+                Assert.Equal("ST elevation / ", oldLabs.ECGAddInfo + " / " + oldLabs.CTScanAddInfo);
                 scope.DbContext.Add(new Registration { DocumentID = 8, Age = 64, WokeWithSymptoms = true, LastSeenWell = new DateTime(2014, 12, 18, 6, 0, 0) });
                 scope.DbContext.Add(new LabsAndInvestigation { DocumentID = 8, ECGOther = true, ECGAddInfo = "long QT", CTScanHyperdense = true, CTScanOther = true, CTScanAddInfo = "old infarct" });
                 scope.SaveChanges();

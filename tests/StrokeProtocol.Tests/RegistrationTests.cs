@@ -123,6 +123,7 @@ namespace StrokeProtocol.Tests
         {
             var page = _Browser.Get("/SecondOpinion/StrokeProtocol/StrokeProtocol/test.aspx");
             Assert.Equal(HttpStatusCode.OK, page.Status);
+            Assert.All(new[] { "RegistrationC", "MedicalHistoryC", "ExaminationC", "LabsAndInvestigationsC", "ContraindicationsC", "NIHSSC" }, c => Assert.Contains("id=\"" + c + "_", page.Html));
             var posted = _Browser.Post(page.Set("txtFirstName", "Ann"), "Button1");
             Assert.Equal(HttpStatusCode.OK, posted.Status);
             Assert.Equal("Ann", posted.Fields[posted.Name("txtFirstName")]);

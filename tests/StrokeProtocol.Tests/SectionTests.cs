@@ -1,3 +1,5 @@
+using System;
+using System.Globalization;
 using System.Linq;
 using Xunit;
 
@@ -16,7 +18,7 @@ namespace StrokeProtocol.Tests
                 .Set("txtChiefComplaint", "Sudden weakness").Check("chkAphasia").Check("chkDysarthria")
                 .Set("txtVSBP", "150/90").Set("txtONF", "<none>").Check("rbCEAbnormal").Set("txtCEExplain", "Murmur")
                 .Set("txtLAIGlucose", "7.2").Check("rbLAIECGAFib").Check("rbLAICTScanEarly").Set("txtLAICTScanAddInfo", "Left MCA")
-                .Check("chkBloodPressure").Check("chkINR").Set("txtCTTOther", "None known")
+                .Check("chkBloodPressure").Check("chkINR").Set("txtCTTOther", "None <known>").Set("txtOH", "Prior <TIA>")
                 .Set("txtDateAdministered", "12/31/2014 08:30").Check("radConsciousness1").Check("radMotorArmLeftUn").Set("txtMotorArmLeft", "Above elbow")
                 .Check("radDysarthriaUn").Set("txtDysarthria", "Tube")
                 .Check("rbTreat").Set("ThrombolysisC_txtBody", "Start alteplase");
@@ -31,9 +33,13 @@ namespace StrokeProtocol.Tests
         public void OneSubmitSavesEverySectionAndReadModeShowsThem()
         {
             int documentID;
-            _Browser.Post(FillSections(RegistrationTests.NewProtocol(_Browser, out documentID)), "btnSubmit");
+            _Browser.Post(FillSections(RegistrationTests.NewProtocol(_Browser, out documentID)).Set("txtReferralID", "<R-17>")
+                .Set("RegistrationC_txtBody", "<style>p { margin: 0 }</style><p>Referred from ED</p>")
+                .Set("ThrombolysisC_txtBody", "<style>p { margin: 0 }</style><font face=\"times new roman,times,serif\" size=\"4\">Start alteplase</font>"), "btnSubmit");
             var read = Open(documentID);
             Assert.Equal("Female", read.Text("lblGender"));
+            Assert.Contains("lblReferralID\">&lt;R-17&gt;<", read.Html);
+            Assert.Equal("<p>Referred from ED</p>", read.Text("lblReferralBody"));
             Assert.Equal("Yes", read.Text("lblOnsetWitnessed"));
             Assert.Equal("Sudden weakness", read.Text("lblChiefComplaint"));
             Assert.Equal("Aphasia, Dysarthria", read.Text("lblCognition"));
@@ -44,12 +50,13 @@ namespace StrokeProtocol.Tests
             Assert.Equal("Atrial fibrillation", read.Text("lblLAIECG"));
             Assert.Equal("Early ischemic changes", read.Text("lblLAICTScan"));
             Assert.Equal("Blood pressure above 185/110 despite treatment, INR above 1.7", read.Text("lblContraindications"));
-            Assert.Equal("None known", read.Text("lblOtherContra"));
+            Assert.Contains("lblOtherContra\">None &lt;known&gt;<", read.Html);
+            Assert.Contains("lblOH\">Prior &lt;TIA&gt;<", read.Html);
             Assert.Equal("12/31/2014 08:30", read.Text("lblDateAdministered"));
             Assert.Equal("1 = Not alert; but arousable by minor stimulation", read.Text("lblLevelOfCons"));
             Assert.Matches("id=\"NIHSSC_lblLevelOfCons\"[^>]*data-NIHSScore=\"1\"|data-NIHSScore=\"1\"[^>]*id=\"NIHSSC_lblLevelOfCons\"", read.Html);
             Assert.Equal("Yes", read.Text("lblTreat"));
-            Assert.Equal("Start alteplase", read.Text("lblConsultation"));
+            Assert.Equal("<font face=\"times new roman,times,serif\" size=\"4\">Start alteplase</font>", read.Text("lblConsultation"));
         }
 
         [Fact]
@@ -103,18 +110,21 @@ namespace StrokeProtocol.Tests
         public void OpenEditSubmitAndCancel()
         {
             int documentID;
-            _Browser.Post(FillSections(RegistrationTests.NewProtocol(_Browser, out documentID)), "btnSubmit");
+            _Browser.Post(FillSections(RegistrationTests.NewProtocol(_Browser, out documentID)).Set("txtLastSeenWell", "12/31/2014 07:00"), "btnSubmit");
             var read = Open(documentID);
             Assert.Contains("id=\"btnEdit\"", read.Html);
             Assert.DoesNotContain("id=\"btnSubmit\"", read.Html);
             Assert.Contains("id=\"btnSendNotification\"", read.Html);
-            Assert.NotEqual("", read.Fields["SeenWellTime"]);
+            // The clocks' times, for the browser's Date(): the site runs with a day-first culture (SiteFixture).
+            Assert.Equal("12/31/2014 7:00:00 AM", read.Fields["SeenWellTime"]);
+            Assert.InRange(DateTime.Parse(read.Fields["serverCurTime"], new CultureInfo("en-US")), DateTime.UtcNow.AddMinutes(-5), DateTime.UtcNow.AddMinutes(5));
             Assert.Contains(_Browser.Host()["AuditEntries"], a => a["Action"] == "Open" && a["ObjectID"] == documentID.ToString());
 
             var edit = _Browser.Post(read, "btnEdit");
             Assert.Contains("id=\"btnSubmit\"", edit.Html);
             var saved = _Browser.Post(edit.Set("txtChiefComplaint", "Changed"), "btnSubmit");
             Assert.Equal("Changed", saved.Text("lblChiefComplaint"));
+            Assert.Equal("12/31/2014 07:00 / 12/31/2014 08:30", saved.Text("lblLastSeenWell") + " / " + saved.Text("lblDateAdministered"));
             using (var scope = new UnitOfWorkScope())
                 Assert.Equal("Changed", scope.DbContext.MedicalHisotries.Single(m => m.DocumentID == documentID).ChiefComplaint);
 
@@ -136,7 +146,7 @@ namespace StrokeProtocol.Tests
             {
                 var nihss = scope.DbContext.NIHSScales.Single(n => n.DocumentID == documentID);
                 Assert.True(nihss.BestGazeForced);
-                Assert.Equal(new System.DateTime(2014, 12, 31, 8, 30, 0).ToUniversalTime(), nihss.TimeTaken);
+                Assert.Equal(new System.DateTime(2014, 12, 31, 8, 30, 0), nihss.TimeTaken);
             }
         }
 

@@ -91,13 +91,16 @@ namespace StrokeProtocol.Tests
             var info = new ProcessStartInfo("bash", Path.Combine(MariaDb.Root, "run", "start.sh")) { UseShellExecute = false };
             info.EnvironmentVariables["PORT"] = Port;
             info.EnvironmentVariables["FCGI_PORT"] = "9095";
+            // A server west of UTC with a day-first culture: the pages' times and dates must not depend on either.
+            info.EnvironmentVariables["TZ"] = "America/New_York";
+            info.EnvironmentVariables["LANG"] = "en_GB.UTF-8";
             _Site = Process.Start(info);
             var client = new Browser();
             for (int i = 0; ; i++)
             {
                 try
                 {
-                    if (client.Get("/SecondOpinion/StrokeProtocol/StrokeProtocol/test.aspx").Status == HttpStatusCode.OK) break;
+                    if (client.Get("/SecondOpinion/StrokeProtocol/StrokeProtocol/test.aspx").Status != HttpStatusCode.BadGateway) break;
                 }
                 catch (AggregateException) { }
                 if (i > 240) throw new TimeoutException("The site did not start.");

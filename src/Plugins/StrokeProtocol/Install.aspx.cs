@@ -33,6 +33,10 @@ namespace StrokeProtocol
                     uow.DbContext.Add(p);
                     uow.SaveChanges();
                 }
+                else
+                {
+                    p = uow.DbContext.PAssemblys.First((p1) => p1.Namespece == "StrokeProtocol");
+                }
 
                 //Enter the document type into the database, if it isn't already there
                 if (uow.DbContext.DocumentTypes.ToList().Where(u => u.GUID == "81806969-34bf-428b-9dbb-f2ad6be634d6").ToList().Count <= 0)

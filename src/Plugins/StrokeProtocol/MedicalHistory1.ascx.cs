@@ -22,7 +22,8 @@ namespace StrokeProtocol
         protected void Page_Load(object sender, EventArgs e)
         {
             //Instantiate an event handler to occur when the Edit Mode changes
-            ((_default)this.Page).EditModeChanged += new EventHandler(EditModeChanged);
+            if (this.Page is _default)
+                ((_default)this.Page).EditModeChanged += new EventHandler(EditModeChanged);
         }
 
         protected void EditModeChanged(object sender, EventArgs e)
@@ -60,7 +61,8 @@ namespace StrokeProtocol
                     if (medicalHistory != null)  //If found
                     {
                         //Chief complaint
-                        txtChiefComplaint.Text = lblChiefComplaint.Text = medicalHistory.ChiefComplaint;
+                        txtChiefComplaint.Text = medicalHistory.ChiefComplaint;
+                        lblChiefComplaint.Text = HttpUtility.HtmlEncode(medicalHistory.ChiefComplaint);
 
                         //Transient ischemic attacks and cerebrovascular accidents
                         chkAphasia.Checked = medicalHistory.Aphasia;
@@ -108,13 +110,16 @@ namespace StrokeProtocol
                         lblMedAnticoagulant.Text = buildLabelForCheckBoxes(new List<CheckBox>() { chkWarfarin, chkLMWH, chkDabigatran, chkRivaroxaban, chkApixaban, chkAnticoagulantOther });
 
                         //Antihypertensive meds
-                        txtMedAntihypertensive.Text = lblMedAntihypertensive.Text = medicalHistory.Antihypertensive;
+                        txtMedAntihypertensive.Text = medicalHistory.Antihypertensive;
+                        lblMedAntihypertensive.Text = HttpUtility.HtmlEncode(medicalHistory.Antihypertensive);
 
                         //Statins and other cholesterol-lowering meds
-                        txtMedStatinCholest.Text = lblMedStaticCholest.Text = medicalHistory.StaticCholest;
+                        txtMedStatinCholest.Text = medicalHistory.StaticCholest;
+                        lblMedStaticCholest.Text = HttpUtility.HtmlEncode(medicalHistory.StaticCholest);
 
                         //Antidiabetic meds
-                        txtMedAntidiabetic.Text = lblMedAntidiabetic.Text = medicalHistory.Antidiabetic;
+                        txtMedAntidiabetic.Text = medicalHistory.Antidiabetic;
+                        lblMedAntidiabetic.Text = HttpUtility.HtmlEncode(medicalHistory.Antidiabetic);
 
                         //Estrogen or oral contraceptive hormones
                         chkMedOCPHormoneYes.Checked = medicalHistory.OCPHormoneReplacement;
@@ -122,10 +127,12 @@ namespace StrokeProtocol
                         lblMedOCPHormone.Text = chkMedOCPHormoneYes.Checked ? "Yes" : (chkMedOCPHormoneNo.Checked ? "No" : "");
 
                         //Allergies
-                        txtMedAllergies.Text = lblMedAllergies.Text = medicalHistory.Allergies;
+                        txtMedAllergies.Text = medicalHistory.Allergies;
+                        lblMedAllergies.Text = HttpUtility.HtmlEncode(medicalHistory.Allergies);
 
                         //Other
-                        txtMedOtherOther.Text = lblMedOther.Text = medicalHistory.OtherMeds;
+                        txtMedOtherOther.Text = medicalHistory.OtherMeds;
+                        lblMedOther.Text = HttpUtility.HtmlEncode(medicalHistory.OtherMeds);
 
                         //Vascular risk factors
                         chkPastStroke.Checked = medicalHistory.VascRskFactPastStroke;
@@ -150,7 +157,8 @@ namespace StrokeProtocol
                         lblPC.Text = buildLabelForCheckBoxes(new List<CheckBox>() { chkPotConfSeizureHistory, chkPotConfMigrainWithProSimAura, chkPotConfPrevSympoBrainLesion, chkPotConfHistSimPsychogenSympt });
 
                         //Other history
-                        txtOH.Text = lblOH.Text = medicalHistory.OtherHistory;
+                        txtOH.Text = medicalHistory.OtherHistory;
+                        lblOH.Text = HttpUtility.HtmlEncode(medicalHistory.OtherHistory);
                     }
                 }
             }

@@ -1,6 +1,7 @@
 using System;
 using SecondOpinion;
 using System.Linq;
+using System.Web;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
@@ -21,6 +22,7 @@ namespace StrokeProtocol
             using (var unitOfWork = new SecondOpinion.UnitOfWorkScope())
             {
                 Document = unitOfWork.DbContext.Documents.Where(d => d.DocumentID == objectID).FirstOrDefault();
+                if (Document == null) throw new HttpException(404, "Document " + objectID + " was not found.");
                 Patient = Document.Patient;
                 Referral = Document.Referral;
                 ((HiddenField)NIHSSC.FindControl("hfDateFormat")).Value = Document.Patient.Site.DateFormat ?? "MM/dd/yyyy";
@@ -42,6 +44,7 @@ namespace StrokeProtocol
                         break;
                     case IDType.Referral:
                         Referral = unitOfWork.DbContext.Referrals.Where(r => r.ReferralID == parentID).FirstOrDefault();
+                        if (Referral == null) throw new HttpException(404, "Referral " + parentID + " was not found.");
                         Patient = Referral.Patient;
                         break;
                 }

@@ -1,5 +1,10 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="test.aspx.cs" Inherits="StrokeProtocol.test" %>
-<%-- The section controls in test.aspx.designer.cs are left out: their Page_Load casts the page to _default. --%>
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="test.aspx.cs" Inherits="StrokeProtocol.test" ValidateRequest="false" EnableEventValidation="false" %>
+<%@ Register Src="~/Registration1.ascx" TagPrefix="sp" TagName="Registration" %>
+<%@ Register Src="~/Plugins/StrokeProtocol/MedicalHistory1.ascx" TagPrefix="sp" TagName="MedicalHistory" %>
+<%@ Register Src="~/StrokeProtocol/CaseForms/StrokeProtocol/Examination1.ascx" TagPrefix="sp" TagName="Examination" %>
+<%@ Register Src="~/StrokeProtocol/CaseForms/StrokeProtocol/LabsAndInvestigations1.ascx" TagPrefix="sp" TagName="LabsAndInvestigations" %>
+<%@ Register Src="~/Controls/Contraindications.ascx" TagPrefix="sp" TagName="Contraindications" %>
+<%@ Register Src="~/NIHSS.ascx" TagPrefix="sp" TagName="NIHSS" %>
 <!DOCTYPE html>
 <html>
 <head><title>test</title></head>
@@ -8,7 +13,12 @@
   <asp:ScriptManager ID="ScriptManager1" runat="server" />
   <asp:ScriptManagerProxy ID="ScriptManagerProxy1" runat="server" />
   <mf:FormInputField ID="fldFirstName" runat="server">First name <asp:TextBox ID="txtFirstName" runat="server" /></mf:FormInputField>
-  <mf:FormInputField ID="fldRegistration" runat="server" />
+  <mf:FormInputField ID="fldRegistration" runat="server"><sp:Registration ID="RegistrationC" runat="server" /></mf:FormInputField>
+  <sp:MedicalHistory ID="MedicalHistoryC" runat="server" />
+  <sp:Examination ID="ExaminationC" runat="server" />
+  <sp:LabsAndInvestigations ID="LabsAndInvestigationsC" runat="server" />
+  <sp:Contraindications ID="ContraindicationsC" runat="server" />
+  <sp:NIHSS ID="NIHSSC" runat="server" />
   <asp:Button ID="Button1" runat="server" Text="Submit" OnClick="Button1_Click" />
 </form>
 </body>

@@ -23,7 +23,8 @@ namespace StrokeProtocol
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            ((_default)Page).EditModeChanged += new EventHandler(EditModeChanged);
+            if (Page is _default)
+                ((_default)Page).EditModeChanged += new EventHandler(EditModeChanged);
         }
 
         protected void EditModeChanged(object sender, EventArgs e)
