@@ -1,7 +1,8 @@
 // Stand-in for MySQL Connector/NET's Entity Framework 6 provider (MySql.Data.Entity), which no registry here
 // serves: the EF6 migrations SQL generator for the operations StrokeProtocol's four migrations and EF's
-// __MigrationHistory table produce: create table, add, alter and drop column, their own SQL, and the history rows (EF hands
-// those over as command trees; their SQL comes from the provider's generator). Anything else is refused.
+// __MigrationHistory table produce: create table, add, alter and drop column, a migration's own SQL, and the
+// history rows (EF hands those over as command trees; their SQL comes from the provider's generator).
+// Anything else is refused.
 using System;
 using System.Collections.Generic;
 using System.Data.Entity.Migrations.Model;
