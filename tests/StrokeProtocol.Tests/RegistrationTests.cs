@@ -8,7 +8,7 @@ namespace StrokeProtocol.Tests
     [Collection("Site")]
     public class RegistrationTests
     {
-        private const string Form = "/StrokeProtocol/_default.aspx";
+        private const string Form = "/Plugins/StrokeProtocol/default.aspx";
         private readonly Browser _Browser = new Browser();
 
         /// <summary>The registration of a new patient at site 1 (MM/dd/yyyy) or 2 (dd/MM/yyyy), filled in and valid.</summary>
@@ -121,7 +121,7 @@ namespace StrokeProtocol.Tests
         [Fact]
         public void TestPageOpensAndPostsBack()
         {
-            var page = _Browser.Get("/SecondOpinion/StrokeProtocol/StrokeProtocol/test.aspx");
+            var page = _Browser.Get("/Plugins/StrokeProtocol/test.aspx");
             Assert.Equal(HttpStatusCode.OK, page.Status);
             Assert.All(new[] { "RegistrationC", "MedicalHistoryC", "ExaminationC", "LabsAndInvestigationsC", "ContraindicationsC", "NIHSSC" }, c => Assert.Contains("id=\"" + c + "_", page.Html));
             var posted = _Browser.Post(page.Set("txtFirstName", "Ann"), "Button1");

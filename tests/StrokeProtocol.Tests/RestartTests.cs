@@ -7,7 +7,7 @@ namespace StrokeProtocol.Tests
     [Collection("Site")]
     public class RestartTests
     {
-        private const string Form = "/StrokeProtocol/_default.aspx";
+        private const string Form = "/Plugins/StrokeProtocol/default.aspx";
         private readonly SiteFixture _Site;
 
         public RestartTests(SiteFixture site)

@@ -8,8 +8,8 @@ namespace StrokeProtocol.Tests
     [Collection("Site")]
     public class SectionTests
     {
-        private const string Form = "/StrokeProtocol/_default.aspx";
-        private const string Popout = "/SecondOpinion/StrokeProtocol/StrokeProtocol/NIHSSPopout.aspx";
+        private const string Form = "/Plugins/StrokeProtocol/default.aspx";
+        private const string Popout = "/Plugins/StrokeProtocol/NIHSSPopout.aspx";
         private readonly Browser _Browser = new Browser();
 
         private static WebPage FillSections(WebPage page)

@@ -100,7 +100,7 @@ namespace StrokeProtocol.Tests
             {
                 try
                 {
-                    if (client.Get("/SecondOpinion/StrokeProtocol/StrokeProtocol/test.aspx").Status != HttpStatusCode.BadGateway) break;
+                    if (client.Get("/Plugins/StrokeProtocol/test.aspx").Status != HttpStatusCode.BadGateway) break;
                 }
                 catch (AggregateException) { }
                 if (i > 240) throw new TimeoutException("The site did not start.");

@@ -1,12 +1,12 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="_default.aspx.cs" Inherits="StrokeProtocol._default" ValidateRequest="false" EnableEventValidation="false" %>
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="default.aspx.cs" Inherits="StrokeProtocol._default" ValidateRequest="false" EnableEventValidation="false" %>
 <%-- Event validation is off: Mono's RadioButton validates every group on postback, and a group left unchosen fails it. --%>
-<%@ Register Src="~/Registration1.ascx" TagPrefix="sp" TagName="Registration" %>
+<%@ Register Src="~/Plugins/StrokeProtocol/Registration1.ascx" TagPrefix="sp" TagName="Registration" %>
 <%@ Register Src="~/Plugins/StrokeProtocol/MedicalHistory1.ascx" TagPrefix="sp" TagName="MedicalHistory" %>
-<%@ Register Src="~/StrokeProtocol/CaseForms/StrokeProtocol/Examination1.ascx" TagPrefix="sp" TagName="Examination" %>
-<%@ Register Src="~/StrokeProtocol/CaseForms/StrokeProtocol/LabsAndInvestigations1.ascx" TagPrefix="sp" TagName="LabsAndInvestigations" %>
-<%@ Register Src="~/Controls/Contraindications.ascx" TagPrefix="sp" TagName="Contraindications" %>
-<%@ Register Src="~/NIHSS.ascx" TagPrefix="sp" TagName="NIHSS" %>
-<%@ Register Src="~/StrokeProtocol/Thrombolysis1.ascx" TagPrefix="sp" TagName="Thrombolysis" %>
+<%@ Register Src="~/Plugins/StrokeProtocol/Examination1.ascx" TagPrefix="sp" TagName="Examination" %>
+<%@ Register Src="~/Plugins/StrokeProtocol/LabsAndInvestigations1.ascx" TagPrefix="sp" TagName="LabsAndInvestigations" %>
+<%@ Register Src="~/Plugins/StrokeProtocol/Contraindications.ascx" TagPrefix="sp" TagName="Contraindications" %>
+<%@ Register Src="~/Plugins/StrokeProtocol/NIHSS.ascx" TagPrefix="sp" TagName="NIHSS" %>
+<%@ Register Src="~/Plugins/StrokeProtocol/Thrombolysis1.ascx" TagPrefix="sp" TagName="Thrombolysis" %>
 <!DOCTYPE html>
 <html>
 <head runat="server">

@@ -116,7 +116,7 @@
   }
   $(function () { nihssTotals(); $('.nihssEdit input:radio').change(nihssTotals); });
   function launchNIHSSPopout() {
-    window.Popout = window.open('<%= ResolveUrl("~/SecondOpinion/StrokeProtocol/StrokeProtocol/NIHSSPopout.aspx") %>?oid=' + $('#hidDocumentID').val(), 'NIHSSPopout', 'width=900,height=800,scrollbars=yes');
+    window.Popout = window.open('<%= ResolveUrl("~/Plugins/StrokeProtocol/NIHSSPopout.aspx") %>?oid=' + $('#hidDocumentID').val(), 'NIHSSPopout', 'width=900,height=800,scrollbars=yes');
     return false;
   }
 </script>

@@ -1,10 +1,10 @@
 <%@ Page Language="C#" AutoEventWireup="true" CodeBehind="test.aspx.cs" Inherits="StrokeProtocol.test" ValidateRequest="false" EnableEventValidation="false" %>
-<%@ Register Src="~/Registration1.ascx" TagPrefix="sp" TagName="Registration" %>
+<%@ Register Src="~/Plugins/StrokeProtocol/Registration1.ascx" TagPrefix="sp" TagName="Registration" %>
 <%@ Register Src="~/Plugins/StrokeProtocol/MedicalHistory1.ascx" TagPrefix="sp" TagName="MedicalHistory" %>
-<%@ Register Src="~/StrokeProtocol/CaseForms/StrokeProtocol/Examination1.ascx" TagPrefix="sp" TagName="Examination" %>
-<%@ Register Src="~/StrokeProtocol/CaseForms/StrokeProtocol/LabsAndInvestigations1.ascx" TagPrefix="sp" TagName="LabsAndInvestigations" %>
-<%@ Register Src="~/Controls/Contraindications.ascx" TagPrefix="sp" TagName="Contraindications" %>
-<%@ Register Src="~/NIHSS.ascx" TagPrefix="sp" TagName="NIHSS" %>
+<%@ Register Src="~/Plugins/StrokeProtocol/Examination1.ascx" TagPrefix="sp" TagName="Examination" %>
+<%@ Register Src="~/Plugins/StrokeProtocol/LabsAndInvestigations1.ascx" TagPrefix="sp" TagName="LabsAndInvestigations" %>
+<%@ Register Src="~/Plugins/StrokeProtocol/Contraindications.ascx" TagPrefix="sp" TagName="Contraindications" %>
+<%@ Register Src="~/Plugins/StrokeProtocol/NIHSS.ascx" TagPrefix="sp" TagName="NIHSS" %>
 <!DOCTYPE html>
 <html>
 <head><title>test</title></head>

@@ -1,6 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="true" CodeBehind="NIHSSPopout.aspx.cs" Inherits="StrokeProtocol.NIHSSPopout" EnableEventValidation="false" %>
 <%-- Event validation is off: Mono's RadioButton validates every group on postback, and a group left unchosen fails it. --%>
-<%@ Register Src="~/NIHSS.ascx" TagPrefix="sp" TagName="NIHSS" %>
+<%@ Register Src="~/Plugins/StrokeProtocol/NIHSS.ascx" TagPrefix="sp" TagName="NIHSS" %>
 <!DOCTYPE html>
 <html>
 <head>
