@@ -200,8 +200,7 @@ namespace StrokeProtocol
         {
             using (var UnitOfWork = new SecondOpinion.UnitOfWorkScope())
             {
-                var lobjectID = objectID;
-                Document = UnitOfWork.DbContext.Documents.Where(d => d.DocumentID == lobjectID).FirstOrDefault();
+                Document = UnitOfWork.DbContext.Documents.Where(d => d.DocumentID == objectID).FirstOrDefault();
                 if (Document == null) throw new HttpException(404, "Document " + objectID + " was not found.");
                 
                 Patient = Document.Patient;
@@ -242,8 +241,6 @@ namespace StrokeProtocol
         #region CreateObject
         protected override void CreateObject(IDType parentIDType, int parentID)
         {
-            var lparentID = 0;
-            lparentID = parentID;
             InEditMode = true;
             updateControls();
 
@@ -254,21 +251,14 @@ namespace StrokeProtocol
                 {
                     
                     case IDType.Site:
-                        var lsite = lparentID; 
-                        
-                        sdateFormat = unitOfWork.DbContext.Sites.Where(s => s.SiteID == lsite).Select(s => s.DateFormat).FirstOrDefault();
+                        sdateFormat = unitOfWork.DbContext.Sites.Where(s => s.SiteID == parentID).Select(s => s.DateFormat).FirstOrDefault();
                         break;
                     case IDType.Patient:
-                        var lpatient = lparentID; 
-                        
-                        Patient = unitOfWork.DbContext.Patients.Where(p => p.PatientID == lpatient).FirstOrDefault();
+                        Patient = unitOfWork.DbContext.Patients.Where(p => p.PatientID == parentID).FirstOrDefault();
                         sdateFormat = Patient.Site.DateFormat;
                         break;
                     case IDType.Referral:
-                        var lReferral = lparentID; 
-                        
-                        
-                        Referral = unitOfWork.DbContext.Referrals.Where(r => r.ReferralID == lReferral).FirstOrDefault();
+                        Referral = unitOfWork.DbContext.Referrals.Where(r => r.ReferralID == parentID).FirstOrDefault();
                         Patient = Referral.Patient;
                         sdateFormat = Patient.Site.DateFormat;
                         hidReferralID.Value = ReferralID.ToString();
@@ -401,12 +391,11 @@ namespace StrokeProtocol
         public void submitFromExistingPatient(int existingPatID)
         {
             {
-                var lexistingPatID = existingPatID;
-                if (lexistingPatID > 0)
+                if (existingPatID > 0)
                 {
                     using (var unitOfWork = new SecondOpinion.UnitOfWorkScope())
                     {
-                        Patient = unitOfWork.DbContext.Patients.Where(p => p.PatientID == lexistingPatID).FirstOrDefault();
+                        Patient = unitOfWork.DbContext.Patients.Where(p => p.PatientID == existingPatID).FirstOrDefault();
                     }
                 }
                 RegistrationCNewPat.submit(false);
