@@ -23,7 +23,7 @@ namespace StrokeProtocol
         public IQueryable<Registration> Registrations { get { return TestRegistrations.AsQueryable(); } }
         public IQueryable<Thrombolysis> Thrombolyses { get { return TestThrombolyses.AsQueryable(); } }
 
-        public new int SaveChanges()
+        public int SaveChanges()
         {
             throw new NotImplementedException();
         }

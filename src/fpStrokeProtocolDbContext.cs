@@ -14,7 +14,7 @@ namespace StrokeProtocol
     {
         protected override void Seed(fpStrokeProtocolDbContext context)
         {
-            context.SaveChanges(); ;
+            context.SaveChanges();
         }
     }
 
